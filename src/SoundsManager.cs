@@ -85,9 +85,11 @@ public class SoundsManager : MonoBehaviour {
 
 	public void SoundsVolume(float vol){
 		SourceAudio_sounds.volume = vol;
+		PlayerPrefs.SetFloat("SoundsVolume", vol);
 	}
 	public void MusicVolume(float vol){
 		SourceAudio_music.volume = vol;
+		PlayerPrefs.SetFloat("MusicVolume", vol);
 	}
 
 }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class BikeflyContrloler
+{
+	Vector3 moveDirection;
+}

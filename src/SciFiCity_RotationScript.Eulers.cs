@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class SciFiCity_RotationScript
+{
+	Vector3 currentEulers;
+}
