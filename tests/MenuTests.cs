@@ -60,7 +60,6 @@ public class MenuTests
         Host.Press("NegativeCarIndex");
         Assert.True(menu.selectCarButton.activeSelf);
         Assert.True(PlayerCars.Instance.cars[2].unlocked);
-        menu = Object.FindObjectOfType<MainMenuHandler>();
         Host.OpenMenu();
         menu = Object.FindObjectOfType<MainMenuHandler>();
         Assert.False(menu.unlockLevelsBtn.activeSelf);
