@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 public static class Host
 {
-    public static readonly string[] CarNames = { "Runner", "Sky Bike", "Titan" };
+    static readonly string[] CarNames = { "Runner", "Sky Bike", "Titan" };
     static readonly int[] CarPrices = { 0, 0, 2000 };
     static List<GameObject> roots;
     static GameObject prefabs;
