@@ -186,8 +186,8 @@ public static class Host
         bike.AddComponent<FlyingBikeDirection>().Camera_ = t.TransformedList[1].Cam.GetComponent<Camera>();
 
         var checkpoints = Root("CheckPointsManage").AddComponent<CheckPointsManage>();
-        checkpoints.Checkpoints = new GameObject[5];
-        for (int i = 0; i < 5; i++)
+        checkpoints.Checkpoints = new GameObject[GlobalScripts.TotalCheckpoint];
+        for (int i = 0; i < GlobalScripts.TotalCheckpoint; i++)
         {
             checkpoints.Checkpoints[i] = Child(prefabs, "Checkpoint " + i, i == 0);
             checkpoints.Checkpoints[i].tag = "CheckPoint";
@@ -199,7 +199,7 @@ public static class Host
         checkpoints.Level8 = Points(checkpoints.gameObject, 9);
         var arrow = Root("ArrowDirection").AddComponent<ArrowDirection>();
         arrow.Arrow = arrows;
-        arrow.TargetCheckPoints = new GameObject[5];
+        arrow.TargetCheckPoints = new GameObject[GlobalScripts.TotalCheckpoint];
         var dialogs = Root("GameDialogs").AddComponent<GameDialogs_robot325>();
         dialogs.SuccessDialog = Child(dialogs.gameObject, "SuccessDialog", false);
 
@@ -248,5 +248,5 @@ public static class Host
     }
 
     static GameObject[] Points(GameObject parent, int level) =>
-        Enumerable.Range(0, 5).Select(i => At(Child(parent, "Level " + level + " Point " + i), 10 * level, 0, 50 * (i + 1))).ToArray();
+        Enumerable.Range(0, GlobalScripts.TotalCheckpoint).Select(i => At(Child(parent, "Level " + level + " Point " + i), 10 * level, 0, 50 * (i + 1))).ToArray();
 }
