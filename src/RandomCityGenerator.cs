@@ -62,7 +62,7 @@ public class RandomCityGenerator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Green is the last step and has no next case, so cycling stops there.
+	/// Gray wraps back to Normal; Green has no prefabs, so cycling skips it.
 	/// </summary>
 	public void CycleCityColor()
 	{
@@ -79,7 +79,7 @@ public class RandomCityGenerator : MonoBehaviour
 		} else if (CurrentCityColor == CityColorTypes.White) {
 			CurrentCityColor = CityColorTypes.Gray;
 		} else if (CurrentCityColor == CityColorTypes.Gray) {
-			CurrentCityColor = CityColorTypes.Green;
+			CurrentCityColor = CityColorTypes.Normal;
 		}
 		GenerateRandomCity ();
 	}
@@ -195,8 +195,8 @@ public class RandomCityGenerator : MonoBehaviour
 		for (int i = 0; i < CityLayoutGrid.Count; i++) {
 			for (int j = 0; j < CityLayoutGrid[i].Length; j++) {
 				//Add Vert Streets
-				if (i == 0 || i == 3 || i == 6 || i == 9 || i == 12 || i == 15) {
-					if (j == 0 || j == 3 || j == 6 || j == 9 || j == 12 || j == 15) {
+				if (i % 3 == 0) {
+					if (j % 3 == 0) {
 						// A cell on both a street row and a street column is an intersection. The
 						// second check below writes the same value again, so the order of the two
 						// checks does not change the result.
@@ -206,8 +206,8 @@ public class RandomCityGenerator : MonoBehaviour
 					}
 				}
 				//Add Horz Streets
-				if (j == 0 || j == 3 || j == 6 || j == 9 || j == 12 || j == 15) {
-					if (i == 0 || i == 3 || i == 6 || i == 9 || i == 12 || i == 15) {
+				if (j % 3 == 0) {
+					if (i % 3 == 0) {
 						CityLayoutGrid [i] [j] = cityIntersection;
 					} else {
 						CityLayoutGrid [i] [j] = cityStreetsHorz;
@@ -364,13 +364,13 @@ public class RandomCityGenerator : MonoBehaviour
 
 
 	/// <summary>
-	/// Grid indices are shifted by half the grid size so the city is centred on this object; with
-	/// 16 rows, row 0 becomes -8 and row 15 becomes 7.
+	/// Grid indices are shifted by half the grid size so the city is centred on this object; rowNum
+	/// runs over Collums and collumNum over Rows, so with 16 of each, 0 becomes -8 and 15 becomes 7.
 	/// </summary>
 	void GenerateCityIntersection(GameObject[] goPrefabList, int rowNum, int collumNum)
 	{
-		rowNum -= Rows / 2;
-		collumNum -= Collums / 2;
+		rowNum -= Collums / 2;
+		collumNum -= Rows / 2;
 		numberOfIntersectionsGenerated++;
 		// Both axes are multiplied by CityScale.x, so only the x component of the scale sets tile
 		// spacing. Positions are subtracted from the parent position, so higher indices lie toward
@@ -398,8 +398,8 @@ public class RandomCityGenerator : MonoBehaviour
 
 	void GenerateCityStreetHorz(GameObject[] goPrefabList, int rowNum, int collumNum)
 	{
-		rowNum -= Rows / 2;
-		collumNum -= Collums / 2;
+		rowNum -= Collums / 2;
+		collumNum -= Rows / 2;
 		numberOfHorzStreetsGenerated++;
 		// Horizontal streets reuse the same street prefab set as vertical ones, turned 90 degrees
 		// about y.
@@ -427,8 +427,8 @@ public class RandomCityGenerator : MonoBehaviour
 
 	void GenerateCityStreetVert(GameObject[] goPrefabList, int rowNum, int collumNum)
 	{
-		rowNum -= Rows / 2;
-		collumNum -= Collums / 2;
+		rowNum -= Collums / 2;
+		collumNum -= Rows / 2;
 		numberOfVertStreetsGenerated++;
 		Vector3 RotVector = new Vector3 (0, 0, 0);
 		Quaternion newRot = Quaternion.Euler (RotVector);
@@ -454,12 +454,11 @@ public class RandomCityGenerator : MonoBehaviour
 
 	void GenerateRandomCityBlock(GameObject[] goPrefabList, int rowNum, int collumNum)
 	{
-		rowNum -= Rows / 2;
-		collumNum -= Collums / 2;
+		rowNum -= Collums / 2;
+		collumNum -= Rows / 2;
 		numberOfCityBlocksGenerated++;
-		// Range(1, 4) on ints returns 1, 2 or 3 only, so the 180 branch below is never reached and
-		// blocks face -90, 0 or 90 degrees.
-		float RotVy = UnityEngine.Random.Range (1, 4);
+		// Range(1, 5) on ints returns 1 to 4, so blocks face -90, 0, 90 or 180 degrees.
+		float RotVy = UnityEngine.Random.Range (1, 5);
 		float RotVx = 0;
 		int rotInt = (int)RotVy;
 		if (rotInt == 1) {

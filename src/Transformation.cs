@@ -70,6 +70,7 @@ public class Transformation : MonoBehaviour {
                     TransformedList[VehicleSelection.activeObjectIdx].Controls.SetActive(true);
                     TransformedList[VehicleSelection.activeObjectIdx].TransformedObj.SetActive(true);
                     TransformedList[VehicleSelection.activeObjectIdx].Cam.GetComponent<Camera>().enabled = true;
+                    TransformedList[VehicleSelection.activeObjectIdx].Cam.gameObject.GetComponent<VehicleCamera>().enabled = true;
 					TransformedList[VehicleSelection.activeObjectIdx].Cam.gameObject.GetComponent<VehicleCamera>().target= TransformedList[VehicleSelection.activeObjectIdx].TransformedObj.gameObject.transform;
 					// The vehicle is placed one unit above GenericObj's position, with the same
 					// rotation.

@@ -66,13 +66,13 @@ public class CityTests
     }
 
     [Fact]
-    public void ColourCyclingStopsAtGreenWhichBuildsNothingAndWidthWrapsToThree()
+    public void ColourCyclingWrapsFromGrayToNormalAndWidthWrapsToThree()
     {
         var city = City();
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < 7; i++)
             city.CycleCityColor();
-        Assert.Equal(CityColorTypes.Green, city.CurrentCityColor);
-        Assert.Empty(city.CityGOs);
+        Assert.Equal(CityColorTypes.Normal, city.CurrentCityColor);
+        Assert.Equal(city.Rows * city.Collums, city.CityGOs.Count);
 
         city.Rows = 19;
         city.ChangeCityWidth();

@@ -127,6 +127,10 @@ public class TrackTests
         Assert.Same(t.Robot, t.AiSpawner.Target);
         Assert.Same(t.Robot, bl_MiniMap.bl_miniInstance.m_Target);
         Assert.Equal(40, t.Robot.GetComponent<DamageManager>().hp);
+
+        Host.Press("TransformRobot:0");
+        Host.RunSecond();
+        Assert.True(form.TransformedObj.activeSelf && form.Cam.GetComponent<VehicleCamera>().enabled);
     }
 
     [Fact]
