@@ -51,8 +51,7 @@ public class FlyCarDestroy : MonoBehaviour
     {
         gameObject.SetActive(false);
         dead = true;
-        GameObject obj = null;
-        obj = Instantiate(DeadAI, transform.position, transform.rotation);
+        GameObject obj = Instantiate(DeadAI, transform.position, transform.rotation);
         foreach(Rigidbody rb in obj.GetComponentsInChildren<Rigidbody>()) {
             rb.AddForce(Target.transform.forward*1000);
         }

@@ -377,8 +377,7 @@ public class RandomCityGenerator : MonoBehaviour
 		// negative x and z.
 		Vector3 PosVector = new Vector3 (cityTransform.position.x - rowNum * CityScale.x, 0, cityTransform.position.z - collumNum * CityScale.x);
 		//Instantiate a random prefab from the list passed in
-		float GOpicker = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
-		int GOpickInt = (int)GOpicker;
+		int GOpickInt = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
 		if (GOpickInt == goPrefabList.Length - 2) {
 			if (UnityEngine.Random.Range(0, 100) < 50) {
 				GOpickInt += 1;
@@ -389,7 +388,7 @@ public class RandomCityGenerator : MonoBehaviour
 		if (GOpickInt >= goPrefabList.Length) {
 			GOpickInt -= 1;
 		}
-		GameObject CitySlice = (GameObject)Instantiate (goPrefabList [GOpickInt], PosVector, Quaternion.identity);
+		GameObject CitySlice = Instantiate (goPrefabList [GOpickInt], PosVector, Quaternion.identity);
 		CitySlice.transform.parent = cityTransform;
 		CitySlice.name = "CityIntersection_" + numberOfIntersectionsGenerated.ToString() + "_" + rowNum.ToString() + "R " + collumNum.ToString() + "C ";
 		CitySlice.transform.localScale = CityScale;
@@ -408,8 +407,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 PosVector = new Vector3 (cityTransform.position.x - rowNum * CityScale.x, 0, cityTransform.position.z - collumNum *  CityScale.x);
 
 		//Instantiate a random prefab from the list passed in
-		float GOpicker = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
-		int GOpickInt = (int)GOpicker;
+		int GOpickInt = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
 		if (GOpickInt == goPrefabList.Length - 2) {
 			if (UnityEngine.Random.Range(0, 100) < 50) {
 				GOpickInt += 1;
@@ -418,7 +416,7 @@ public class RandomCityGenerator : MonoBehaviour
 		if (GOpickInt >= goPrefabList.Length) {
 			GOpickInt -= 1;
 		}
-		GameObject CitySlice = (GameObject)Instantiate (goPrefabList [GOpickInt], PosVector, newRot);
+		GameObject CitySlice = Instantiate (goPrefabList [GOpickInt], PosVector, newRot);
 		CitySlice.transform.parent = cityTransform;
 		CitySlice.name = "CityStreetHorz_" + numberOfHorzStreetsGenerated.ToString() + "_" + rowNum.ToString() + "R " + collumNum.ToString() + "C ";
 		CitySlice.transform.localScale = CityScale;
@@ -435,8 +433,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 PosVector = new Vector3 (cityTransform.position.x - rowNum * CityScale.x, 0, cityTransform.position.z - collumNum * CityScale.x);
 
 		//Instantiate a random prefab from the list passed in
-		float GOpicker = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
-		int GOpickInt = (int)GOpicker;
+		int GOpickInt = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
 		if (GOpickInt == goPrefabList.Length - 2) {
 			if (UnityEngine.Random.Range(0, 100) < 50) {
 				GOpickInt += 1;
@@ -445,7 +442,7 @@ public class RandomCityGenerator : MonoBehaviour
 		if (GOpickInt >= goPrefabList.Length) {
 			GOpickInt -= 1;
 		}
-		GameObject CitySlice = (GameObject)Instantiate (goPrefabList [GOpickInt], PosVector, newRot);
+		GameObject CitySlice = Instantiate (goPrefabList [GOpickInt], PosVector, newRot);
 		CitySlice.transform.parent = cityTransform;
 		CitySlice.name = "CityStreetVert_" + numberOfVertStreetsGenerated.ToString() + "_" + rowNum.ToString() + "R " + collumNum.ToString() + "C ";
 		CitySlice.transform.localScale = CityScale;
@@ -482,8 +479,7 @@ public class RandomCityGenerator : MonoBehaviour
 		Vector3 PosVector = new Vector3 (cityTransform.position.x - rowNum * CityScale.x, 0, cityTransform.position.z - collumNum * CityScale.x);
 
 		//Instantiate a random prefab from the list passed in
-		float GOpicker = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
-		int GOpickInt = (int)GOpicker;
+		int GOpickInt = UnityEngine.Random.Range (0, goPrefabList.Length - 1);
 		if (GOpickInt == goPrefabList.Length - 2) {
 			if (UnityEngine.Random.Range(0, 100) < 50) {
 				GOpickInt += 1;
@@ -492,7 +488,7 @@ public class RandomCityGenerator : MonoBehaviour
 		if (GOpickInt >= goPrefabList.Length) {
 			GOpickInt -= 1;
 		}
-		GameObject CitySlice = (GameObject)Instantiate (goPrefabList[GOpickInt], PosVector, newRot);
+		GameObject CitySlice = Instantiate (goPrefabList[GOpickInt], PosVector, newRot);
 		CitySlice.transform.parent = cityTransform;
 		// Block names carry the prefab index as well as the counter and centred row and column, so
 		// the chosen variant can be read from the hierarchy.

@@ -25,7 +25,6 @@ public class Transformation : MonoBehaviour {
     public GameObject pivotforcar;
 	// Use this for initialization
 	void Start () {
-        int myNumber = PlayerPrefs.GetInt("SelectedHorse");
         // VehicleSelection.activeObjectIdx must be a valid index into both Player_Selection and
         // TransformedList, because every swap indexes them with it.
         Player_Selection[VehicleSelection.activeObjectIdx].SetActive(true);
