@@ -499,7 +499,7 @@ public class RandomCityGenerator : MonoBehaviour
 
 	public void ChangeCityWidth()
 	{
-		// Width steps 3, 6, ..., 21, then wraps to 3. Starting from 13 it goes 16, 19, 22, then 3.
+		// Width steps 3, 6, ..., 21, then wraps to 3. Starting from 13 it goes 16, 19, then 3.
 		if (Rows < 19) {
 			Rows += 3;
 		} else {
