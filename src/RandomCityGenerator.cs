@@ -456,7 +456,7 @@ public class RandomCityGenerator : MonoBehaviour
 		numberOfCityBlocksGenerated++;
 		// Range(1, 5) on ints returns 1 to 4, so blocks face -90, 0, 90 or 180 degrees.
 		float RotVy = UnityEngine.Random.Range (1, 5);
-		float RotVx = 0;
+		float RotVz = 0;
 		int rotInt = (int)RotVy;
 		if (rotInt == 1) {
 			RotVy = -90;
@@ -471,10 +471,10 @@ public class RandomCityGenerator : MonoBehaviour
 		// upside down.
 		if (CurrentEnvironment == CityEnvironmentTypes.OuterSpace) {
 			if (UnityEngine.Random.Range (0, 100) < 25) {
-				RotVx = 180;
+				RotVz = 180;
 			}
 		}
-		Vector3 RotVector = new Vector3 (0, RotVy, RotVx);
+		Vector3 RotVector = new Vector3 (0, RotVy, RotVz);
 		Quaternion newRot = Quaternion.Euler (RotVector);
 		Vector3 PosVector = new Vector3 (cityTransform.position.x - rowNum * CityScale.x, 0, cityTransform.position.z - collumNum * CityScale.x);
 
